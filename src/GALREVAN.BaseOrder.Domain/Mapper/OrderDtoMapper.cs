@@ -7,8 +7,6 @@ using GALREVAN.BaseOrderService.Business;
 using GALREVAN.BaseService.Entities.Interfaces;
 using AutoMapper;
 using GALREVAN.BaseService.Entities;
-using GALREVAN.BaseService.Entities.Enum;
-using GALREVAN.BaseService.Entities.Metadata;
 using GALREVAN.Framework.Common;
 using GALREVAN.BaseOrderService.Business.Mapper;
 

@@ -8,7 +8,6 @@ using System.Numerics;
 using AutoMapper;
 using FluentValidation;
 using GALREVAN.Framework.ApiUtils.Authentication;
-using GALREVAN.BaseService.Entities.Models;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
