@@ -37,6 +37,8 @@ public class OrderJobTests
         Actor = new RequestUser(),
         Type = "SO",
         OrderNumber = "SO-1001",
+        BillingCurrency = "EUR",
+        AddressId = CustomerId,
         SupplierAddressId = "WAREHOUSE",
         Addresses = new[]
         {
@@ -65,6 +67,8 @@ public class OrderJobTests
         Assert.Equal(3, dto.Addresses.Count());
         Assert.Equal(WarehouseId, dto.SupplierAddress.OrderAddressId);
         Assert.Equal("Billing", dto.BillingAddress.Name);
+        Assert.Equal("Home", dto.CustomerAddress.Name);
+        Assert.Equal("EUR", dto.BillingCurrency);
         var form = Assert.IsType<OrderForm>(Assert.Single(dto.OrderForms));
         Assert.Equal("LP-1", Assert.IsType<OrderLineItem>(Assert.Single(form.LineItems)).ItemId);
         Assert.Equal(20, Assert.IsType<OrderPayment>(Assert.Single(form.Payments)).Amount);
@@ -76,6 +80,7 @@ public class OrderJobTests
         var command = NewOrder();
         command.Id = Guid.NewGuid();
         command.SupplierAddressId = "Nowhere";
+        command.AddressId = Guid.Empty;
         command.OrderForms = null!;
 
         var dto = await _mediator.Send(command);

@@ -117,6 +117,8 @@ namespace GALREVAN.BaseOrder.Domain
                .Ignore(dest => dest.OrderForms)
                .ForMember(dest => dest.Id,
                     opt => opt.MapFrom(src => src.Id == Guid.Empty ? GuidUtils.GenerateGuidFromString(src.Type + src.OrderNumber) : src.Id))
+               .ForMember(dest => dest.CustomerAddressId,
+                    opt => opt.MapFrom(src => src.AddressId == Guid.Empty ? null : src.AddressId.ToString()))
                .ForMember(
                         dest => dest.AddressEntities,
                         expression => expression.MapFrom(src => MappingOrderAddresses(src.Addresses)))

@@ -11,12 +11,12 @@ public class OrderDto: BaseApplicationEntity, IOrderGroup
     public string? OrderNumber { get; set; }
     public string? Name { get; set; }
     public string? DisplayName { get; set; }
-    public string? BillingCurrency { get; }
+    public string? BillingCurrency { get; set; }
     public string? CustomerId { get; set; }
     public string? CustomerName { get; set; }
     public string? Description { get; set; }
     public virtual string? AddressId { get; set; }
-    public string? SupplierAddressId { get; }
+    public string? SupplierAddressId { get; set; }
     public virtual string? CustomerAddressId { get; set; }
     public GALREVAN.BaseService.Entities.Enums.OrderStatusEnum StatusEnumObj { get; set; }
     public List<MetadataValue>? MetadataObjs { get; set; }
