@@ -50,6 +50,24 @@ namespace GALREVAN.BaseOrderService.Business
             return Task.FromResult<IEnumerable<IPayment>>(payments.ToList());
         }
 
+        public Task<IEnumerable<ILineItem>> SaveOrderLineItemsAsync(Guid applicationId, OrderId orderId, OrderFormId orderFormId, IEnumerable<OrderLineItem> lineItems, RequestUser? actor)
+        {
+            lock (_orders)
+            {
+                Upsert(Form(applicationId, orderId, orderFormId).LineItemEntities, lineItems, x => x.LineItemId);
+            }
+            return Task.FromResult<IEnumerable<ILineItem>>(lineItems.ToList());
+        }
+
+        public Task<IEnumerable<IOrderAddress>> SaveOrderAddressesAsync(Guid applicationId, OrderId orderId, IEnumerable<OrderAddress> addresses, RequestUser? actor)
+        {
+            lock (_orders)
+            {
+                Upsert(Order(applicationId, orderId).AddressEntities, addresses, x => x.OrderAddressId);
+            }
+            return Task.FromResult<IEnumerable<IOrderAddress>>(addresses.ToList());
+        }
+
         private List<OrderGroup> Orders(Guid applicationId)
         {
             lock (_orders)

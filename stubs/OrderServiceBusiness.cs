@@ -44,6 +44,8 @@ namespace GALREVAN.BaseOrderService.Business
         Task<IOrderGroup?> FindAsync(Guid applicationId, string orderNumber);
         Task<IEnumerable<IOrderForm>> SaveOrderFormsAsync(Guid applicationId, OrderId orderId, IEnumerable<OrderForm> forms, RequestUser? actor);
         Task<IEnumerable<IPayment>> SaveOrderPaymentsAsync(Guid applicationId, OrderId orderId, OrderFormId orderFormId, IEnumerable<OrderPayment> payments, RequestUser? actor);
+        Task<IEnumerable<ILineItem>> SaveOrderLineItemsAsync(Guid applicationId, OrderId orderId, OrderFormId orderFormId, IEnumerable<OrderLineItem> lineItems, RequestUser? actor);
+        Task<IEnumerable<IOrderAddress>> SaveOrderAddressesAsync(Guid applicationId, OrderId orderId, IEnumerable<OrderAddress> addresses, RequestUser? actor);
     }
 
     public class OrderGroup : IOrderGroup

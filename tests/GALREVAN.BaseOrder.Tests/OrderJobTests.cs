@@ -136,6 +136,34 @@ public class OrderJobTests
     }
 
     [Fact]
+    public async Task SaveLineItem_adds_a_line_item_to_the_form()
+    {
+        var order = await _mediator.Send(NewOrder());
+
+        var dto = await _mediator.Send(new OrderLineItemSaveCommand { ApplicationId = AppId, Actor = new RequestUser(), OrderId = order.Id, OrderFormId = FormId, LineItemId = Guid.NewGuid(), ItemId = "LP-3", Quantity = 3 });
+
+        Assert.Equal("LP-3", dto.ItemId);
+        Assert.Equal(3, dto.Quantity);
+        var reread = await _mediator.Send(new GetOrderQuery { ApplicationId = AppId, OrderId = order.Id });
+        var lineItems = ((OrderForm)reread.OrderForms.Single()).LineItems.Cast<OrderLineItem>();
+        Assert.Contains(lineItems, x => x.ItemId == "LP-3" && x.Quantity == 3);
+    }
+
+    [Fact]
+    public async Task SaveAddress_adds_an_address_to_the_order()
+    {
+        var order = await _mediator.Send(NewOrder());
+        var addressId = Guid.NewGuid();
+
+        var dto = await _mediator.Send(new OrderAddressSaveCommand { ApplicationId = AppId, Actor = new RequestUser(), OrderId = order.Id, OrderAddressId = addressId, Name = "Office", FirstName = "Ana", LastName = "Lee", Street = "Main St" });
+
+        Assert.Equal(addressId, dto.OrderAddressId);
+        Assert.Equal("Main St", dto.Street);
+        var reread = await _mediator.Send(new GetOrderQuery { ApplicationId = AppId, OrderId = order.Id });
+        Assert.Contains(reread.Addresses, x => x.OrderAddressId == addressId && x.Name == "Office");
+    }
+
+    [Fact]
     public void Validators_refuse_a_command_with_no_Actor_and_pass_one_with_an_Actor()
     {
         var checks = new (IValidator Validator, BaseOrderCommand Command)[]

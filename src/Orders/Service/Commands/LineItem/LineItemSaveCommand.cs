@@ -46,7 +46,11 @@ public class OrderLineItemSaveCommandHandler : IRequestHandler<OrderLineItemSave
     }
     public async Task<OrderLineItemDto> Handle(OrderLineItemSaveCommand command, CancellationToken cancellationToken)
     {
-        return await Task.FromResult(new OrderLineItemDto());
+        var mapper = Mapper();
+        var lineItem = mapper.Map<OrderLineItem>(command);
+        var response = await _baseOrderService.SaveOrderLineItemsAsync(command.ApplicationId, (OrderId)lineItem.OrderId,
+                                                                       (OrderFormId)lineItem.OrderFormId, new[] { lineItem }, command.Actor);
+        return mapper.Map<OrderLineItemDto>(response.FirstOrDefault() as OrderLineItem);
     }
     
     /// <summary>
@@ -76,6 +80,9 @@ public class OrderLineItemSaveCommandHandler : IRequestHandler<OrderLineItemSave
             cfg.CreateMap<OrderGroup, OrderDto>(MemberList.None);
             // Map Command -> Response
             cfg.CreateMap<OrderSaveCommand, OrderGroup>(MemberList.None);
+            // Map Command -> Entity -> Dto
+            cfg.CreateMap<OrderLineItemSaveCommand, OrderLineItem>(MemberList.None);
+            cfg.CreateMap<OrderLineItem, OrderLineItemDto>(MemberList.None);
         }).CreateMapper();
     }
 }

@@ -57,7 +57,11 @@ public class OrderAddressSaveCommandHandler : IRequestHandler<OrderAddressSaveCo
     }
     public async Task<OrderAddressDto> Handle(OrderAddressSaveCommand command, CancellationToken cancellationToken)
     {
-        return await Task.FromResult(new OrderAddressDto());
+        var mapper = Mapper();
+        var address = mapper.Map<OrderAddress>(command);
+        var response = await _baseOrderService.SaveOrderAddressesAsync(command.ApplicationId, (OrderId)address.OrderId,
+                                                                       new[] { address }, command.Actor);
+        return mapper.Map<OrderAddressDto>(response.FirstOrDefault() as OrderAddress);
     }
     
     /// <summary>
@@ -87,6 +91,9 @@ public class OrderAddressSaveCommandHandler : IRequestHandler<OrderAddressSaveCo
             cfg.CreateMap<OrderGroup, OrderDto>(MemberList.None);
             // Map Command -> Response
             cfg.CreateMap<OrderSaveCommand, OrderGroup>(MemberList.None);
+            // Map Command -> Entity -> Dto
+            cfg.CreateMap<OrderAddressSaveCommand, OrderAddress>(MemberList.None);
+            cfg.CreateMap<OrderAddress, OrderAddressDto>(MemberList.None);
         }).CreateMapper();
     }
 }
