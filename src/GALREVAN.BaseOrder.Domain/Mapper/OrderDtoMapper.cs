@@ -17,32 +17,22 @@ namespace GALREVAN.BaseOrder.Domain
         public Task<GALREVAN.BaseOrderService.Business.OrderGroup> MappingCommandToOrderGroup(OrderSaveCommand command)
         {
             var mapper = Mapper();
-            return Task.Run(() =>
-            {
-                var rs = mapper.Map<OrderSaveCommand, OrderGroup>(command);
-                return rs;
-            });
+            return Task.Run(() => mapper.Map<OrderSaveCommand, OrderGroup>(command));
         }
 
         public Task<OrderDto> MappingResponseToDto(GALREVAN.BaseOrderService.Business.OrderGroup orderGroup)
         {
             var mapper = Mapper();
-            return Task.Run(() =>
-            {
-                var rs = mapper.Map<OrderGroup, OrderDto>(orderGroup);
-                return rs;
-            });
+            return Task.Run(() => mapper.Map<OrderGroup, OrderDto>(orderGroup));
         }
         public async Task<GALREVAN.BaseOrderService.Business.OrderForm> MappingCommandToOrderForm(OrderFormSaveCommand command)
         {
-            var mapper = Mapper();
-
-            var dtoForms =  await Task.Run(() => {
+            var forms =  await Task.Run(() => {
 
                  return  MappingOrderForms(new[] {command });
             });
            
-            return dtoForms.FirstOrDefault();
+            return forms.FirstOrDefault();
 
 
         }
@@ -57,24 +47,20 @@ namespace GALREVAN.BaseOrder.Domain
             });
             var mapper = config.CreateMapper();
 
-            var rs =  await Task.Run(() => {
+            return await Task.Run(() => {
 
                 return mapper.Map<OrderForm, OrderFormDto>(form);
             });
-
-            return rs;
         }
 
         public async Task<GALREVAN.BaseOrderService.Business.OrderPayment> MappingCommandToOrderPayment(OrderPaymentSaveCommand command)
         {
-            var mapper = Mapper();
-
-            var dtos = await Task.Run(() => {
+            var payments = await Task.Run(() => {
 
                 return MappingOrderPayments(new[] { command });
             });
 
-            return dtos.FirstOrDefault();
+            return payments.FirstOrDefault();
         }
 
         public async Task<OrderPaymentDto> MappingResponseOrderPaymentToDto(OrderPayment payment)
@@ -88,11 +74,10 @@ namespace GALREVAN.BaseOrder.Domain
             });
             var mapper = config.CreateMapper();
 
-            var rs = await Task.Run(() => {
+            return await Task.Run(() => {
 
                 return mapper.Map<OrderPayment, OrderPaymentDto>(payment);
             });
-            return rs;
         }
 
         private IMapper Mapper() {
