@@ -148,11 +148,11 @@ public class OrderPaymentSaveCommandHandler : IRequestHandler<OrderPaymentSaveCo
     public async Task<OrderPaymentDto> Handle(OrderPaymentSaveCommand command, CancellationToken cancellationToken)
     {
         // Create and Assign Object by Command / Args
-        OrderPayment createInstance = await _orderDtoMapper.MappingCommandToOrderPayment(command);
+        OrderPayment orderPayment = await _orderDtoMapper.MappingCommandToOrderPayment(command);
 
         // Perform Process
-        var response = await _orderService.SaveOrderPaymentsAsync(command.ApplicationId, (OrderId)createInstance.OrderId,
-                                                                   (OrderFormId)createInstance.OrderFormId, new OrderPayment[] { createInstance }, command.Actor);
+        var response = await _orderService.SaveOrderPaymentsAsync(command.ApplicationId, (OrderId)orderPayment.OrderId,
+                                                                   (OrderFormId)orderPayment.OrderFormId, new OrderPayment[] { orderPayment }, command.Actor);
 
         // Retrieve OrderPayment From Create Result
         var orderPaymentCreated = (response.FirstOrDefault() as OrderPayment)!;

@@ -50,9 +50,8 @@ public class OrderFormSaveCommandHandler : IRequestHandler<OrderFormSaveCommand,
     {
         var data = await _orderDtoMapper.MappingCommandToOrderForm(command);
         var result = await _orderService.SaveOrderFormsAsync(command.ApplicationId, (OrderId)data.OrderId, new []{data},command.Actor);
-        var re = result.FirstOrDefault();
-        var response = await _orderDtoMapper.MappingResponseOrderFormToDto(re as OrderForm);
-        return response;
+        var savedForm = result.FirstOrDefault();
+        return await _orderDtoMapper.MappingResponseOrderFormToDto(savedForm as OrderForm);
     }
     
 }

@@ -65,8 +65,8 @@ public class OrderSaveCommandHandler : IRequestHandler<OrderSaveCommand, OrderDt
     }
     public async Task<OrderDto> Handle(OrderSaveCommand command, CancellationToken cancellationToken)
     {
-        var responseData = await _orderDtoMapper.MappingCommandToOrderGroup(command);
-        var orderGroup = await _orderService.SaveOrderDetailAsync(command.ApplicationId, responseData, command.Actor);
+        var newOrderGroup = await _orderDtoMapper.MappingCommandToOrderGroup(command);
+        var orderGroup = await _orderService.SaveOrderDetailAsync(command.ApplicationId, newOrderGroup, command.Actor);
         var orderId = (OrderId)orderGroup.Id;
         var response = await _orderService.FindAsync(command.ApplicationId, orderId);
         // Mapping response to Dto
